@@ -1,0 +1,42 @@
+using System;
+using System.Diagnostics;
+
+namespace NativeImageGenerator
+{
+	class NativeImageGenerator
+	{
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args)
+		{
+			Console.WriteLine("Printer Peer Native Image Generator");
+			Console.WriteLine("Copyright (C)2003-2006 Sam Porter <sam.porter@mail.example>\r\n");
+
+			// GetRuntimeDirectory ends with a directory separator, so plain concatenation forms a
+			// valid path.
+			string fileName=System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory()+"Ngen.exe";
+			string[] Files={"PrinterPeer.exe","PrinterControl.dll","PrinterPeerService.exe","ReportBuilder.dll"};
+
+			try
+			{
+				// One exception ends the loop, skipping later files.
+				for(int i=0;i<Files.Length;i++)
+				{
+					Console.WriteLine("Generating native image for {0}...",Files[i]);
+					string parameters=" /nologo /silent \""+AppDomain.CurrentDomain.BaseDirectory+Files[i]+"\"";
+					// Process.Start returns without waiting, so each Ngen run overlaps the next
+					// and Done. can print before any finishes.
+					Process.Start(fileName,parameters);
+				}
+			}
+			catch(Exception ex)
+			{
+				Console.WriteLine("Error: "+ex.Message);
+			}
+
+			Console.WriteLine("Done.");
+		}
+	}
+}
