@@ -5,7 +5,7 @@ namespace PrinterControl
 {
     public class LogOperations
     {
-        private string ConnectionString;
+        public string ConnectionString;
         private OleDbConnection Conn;
 
         public LogOperations()

@@ -8,11 +8,11 @@ namespace PrinterControl
 {
 	public enum _tagArchivingTypes : int
 	{
-		Daily,
-		Weekly,
-		Monthly,
-		Yearly,
-		None
+		atDaily,
+		atWeekly,
+		atMonthly,
+		atYearly,
+		atNone
 	}
 
 	[XmlRoot("PrinterPeerSettings")]
@@ -52,7 +52,7 @@ namespace PrinterControl
 			Printers = new List<_tagPrinterSettings>();
 
 			Users = new List<_tagUserSettings>();
-            ArchivingType = _tagArchivingTypes.None;
+            ArchivingType = _tagArchivingTypes.atNone;
 			ExportArchivedLog = false;
                               
 			EnableUnknownUserAccess = false;

@@ -106,6 +106,11 @@ namespace PrinterPeerService
 			SettingsThread.Start();
 			LogManager.WriteLine("Spawned settings control thread.", System.Diagnostics.EventLogEntryType.Information, 10016);
 
+			// start report thread
+			ReportThreadDataContainer RTDC = new ReportThreadDataContainer(Settings);
+			ReportThread = new Thread(new ThreadStart(RTDC.ThreadProc));
+			ReportThread.Start();
+
 			LogManager.WriteLine("Printer Peer service has started.", System.Diagnostics.EventLogEntryType.Information, 10022);
 		}
 
@@ -125,6 +130,11 @@ namespace PrinterPeerService
 			if ((SettingsThread != null) && SettingsThread.IsAlive)
 			{
 				SettingsThread.Abort();
+			}
+
+			if ((ReportThread != null) && ReportThread.IsAlive)
+			{
+				ReportThread.Abort();
 			}
 
 			LogManager.WriteLine("Printer Peer service has stopped.", System.Diagnostics.EventLogEntryType.Information, 10024);
