@@ -15,6 +15,7 @@ namespace PrinterPeerService
 		private Thread PeerThread;
 		private Thread SettingsThread;
 		private Thread ReportThread;
+		private Thread CreditThread;
 		private volatile SettingsManager Settings;
 
 		public PrinterPeerService()
@@ -111,6 +112,11 @@ namespace PrinterPeerService
 			ReportThread = new Thread(new ThreadStart(RTDC.ThreadProc));
 			ReportThread.Start();
 
+			// start credit thread
+			CreditThreadDataContainer CTDC = new CreditThreadDataContainer(Settings);
+			CreditThread = new Thread(new ThreadStart(CTDC.ThreadProc));
+			CreditThread.Start();
+
 			LogManager.WriteLine("Printer Peer service has started.", System.Diagnostics.EventLogEntryType.Information, 10022);
 		}
 
@@ -135,6 +141,11 @@ namespace PrinterPeerService
 			if ((ReportThread != null) && ReportThread.IsAlive)
 			{
 				ReportThread.Abort();
+			}
+
+			if ((CreditThread != null) && CreditThread.IsAlive)
+			{
+				CreditThread.Abort();
 			}
 
 			LogManager.WriteLine("Printer Peer service has stopped.", System.Diagnostics.EventLogEntryType.Information, 10024);
@@ -198,6 +209,23 @@ namespace PrinterPeerService
 		public void ThreadProc()
 		{
 			rm = new ReportMonitor(Settings);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+
+	internal class CreditThreadDataContainer
+	{
+		SettingsManager Settings;
+		CreditMonitor cm;
+
+		public CreditThreadDataContainer(SettingsManager Settings)
+		{
+			this.Settings = Settings;
+		}
+
+		public void ThreadProc()
+		{
+			cm = new CreditMonitor(Settings);
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Reflection;
+using PrinterControl;
+using Xunit;
+
+namespace PrinterPeer.Tests
+{
+	public class MonitorTests
+	{
+		private static void Tick(object monitor)
+		{
+			monitor.GetType().GetMethod("OnTimedEvent", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(monitor, new object[] { null, null });
+		}
+
+		private static SettingsManager NewSettings()
+		{
+			return new SettingsManager(Path.GetTempFileName());
+		}
+
+		[Fact]
+		public void MailerDeliversTheMessage()
+		{
+			SmtpSink sink = new SmtpSink();
+			Mailer mailer = new Mailer("127.0.0.1", string.Empty, string.Empty, false, sink.Port);
+			Assert.True(mailer.SendMessage("admin@example.org", "Printer Peer Notification", "Hello there"));
+			string mail = sink.Received.Result;
+			Assert.Contains("RCPT TO:<admin@example.org>", mail);
+			Assert.Contains("Printer Peer Notification", mail);
+			Assert.Contains("Hello there", mail);
+		}
+
+		[Fact]
+		public void AutomaticCreditIsResetOrRaisedOnlyWhenDueAndEnabled()
+		{
+			SettingsManager sm = NewSettings();
+			DateTime past = DateTime.Now.AddDays(-1);
+			Func<string, bool, bool, DateTime, _tagUserSettings> user = (name, enabled, reset, next) =>
+			{
+				_tagUserSettings us = new _tagUserSettings(name, sm.Sett.UserDefaultSettings);
+				us.Credit = 3; us.EnableAutoCredit = enabled; us.AutoCreditReset = reset;
+				us.AutoCreditAmount = 10; us.AutoAdjustDays = 30; us.NextAdjustDate = next;
+				sm.Sett.Users.Add(us);
+				return us;
+			};
+			_tagUserSettings resetUser = user("reset", true, true, past);
+			_tagUserSettings raiseUser = user("raise", true, false, past);
+			_tagUserSettings notDue = user("notdue", true, false, DateTime.Now.AddDays(1));
+			_tagUserSettings disabled = user("disabled", false, false, past);
+
+			Tick(new CreditMonitor(sm));
+
+			Assert.Equal(10, resetUser.Credit);
+			Assert.Equal(13, raiseUser.Credit);
+			Assert.Equal(past.AddDays(30), raiseUser.NextAdjustDate);
+			Assert.Equal(3, notDue.Credit);
+			Assert.Equal(3, disabled.Credit);
+			SettingsManager saved = new SettingsManager(GetFile(sm));
+			saved.LoadFromFile();
+			Assert.Equal(13, saved.GetUserSettings("raise").Credit);
+		}
+
+		private static string GetFile(SettingsManager sm)
+		{
+			return (string)typeof(SettingsManager).GetField("SettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sm);
+		}
+	}
+}
