@@ -14,6 +14,7 @@ namespace PrinterPeerService
 		private System.ComponentModel.Container components = null;
 		private Thread PeerThread;
 		private Thread SettingsThread;
+		private Thread ArchiveThread;
 		private Thread ReportThread;
 		private volatile SettingsManager Settings;
 
@@ -106,6 +107,11 @@ namespace PrinterPeerService
 			SettingsThread.Start();
 			LogManager.WriteLine("Spawned settings control thread.", System.Diagnostics.EventLogEntryType.Information, 10016);
 
+			// start archive thread
+			ArchiveThreadDataContainer ATDC = new ArchiveThreadDataContainer(Settings);
+			ArchiveThread = new Thread(new ThreadStart(ATDC.ThreadProc));
+			ArchiveThread.Start();
+
 			// start report thread
 			ReportThreadDataContainer RTDC = new ReportThreadDataContainer(Settings);
 			ReportThread = new Thread(new ThreadStart(RTDC.ThreadProc));
@@ -130,6 +136,11 @@ namespace PrinterPeerService
 			if ((SettingsThread != null) && SettingsThread.IsAlive)
 			{
 				SettingsThread.Abort();
+			}
+
+			if ((ArchiveThread != null) && ArchiveThread.IsAlive)
+			{
+				ArchiveThread.Abort();
 			}
 
 			if ((ReportThread != null) && ReportThread.IsAlive)
@@ -181,6 +192,23 @@ namespace PrinterPeerService
 		public void ThreadProc()
 		{
 			sm = new SettingsMonitor(Settings);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+
+	internal class ArchiveThreadDataContainer
+	{
+		SettingsManager Settings;
+		ArchiveMonitor am;
+
+		public ArchiveThreadDataContainer(SettingsManager Settings)
+		{
+			this.Settings = Settings;
+		}
+
+		public void ThreadProc()
+		{
+			am = new ArchiveMonitor(Settings);
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

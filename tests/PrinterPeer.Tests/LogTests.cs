@@ -9,9 +9,14 @@ namespace PrinterPeer.Tests
 {
 	public class LogTests
 	{
+		public LogTests()
+		{
+			FixBaseDirectory();
+		}
+
 		// xunit gives the test domain, under Mono, a base directory without the trailing '/' that
 		// the code's BaseDirectory + "PrinterPeer.mdb" expects.
-		static LogTests()
+		internal static void FixBaseDirectory()
 		{
 			AppDomainSetup s = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy",
 				BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
