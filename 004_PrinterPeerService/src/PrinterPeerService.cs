@@ -14,6 +14,7 @@ namespace PrinterPeerService
 		private System.ComponentModel.Container components = null;
 		private Thread PeerThread;
 		private Thread SettingsThread;
+		private Thread ArchiveThread;
 		private Thread ReportThread;
 		private Thread CreditThread;
 		private volatile SettingsManager Settings;
@@ -107,6 +108,11 @@ namespace PrinterPeerService
 			SettingsThread.Start();
 			LogManager.WriteLine("Spawned settings control thread.", System.Diagnostics.EventLogEntryType.Information, 10016);
 
+			// start archive thread
+			ArchiveThreadDataContainer ATDC = new ArchiveThreadDataContainer(Settings);
+			ArchiveThread = new Thread(new ThreadStart(ATDC.ThreadProc));
+			ArchiveThread.Start();
+
 			// start report thread
 			ReportThreadDataContainer RTDC = new ReportThreadDataContainer(Settings);
 			ReportThread = new Thread(new ThreadStart(RTDC.ThreadProc));
@@ -136,6 +142,11 @@ namespace PrinterPeerService
 			if ((SettingsThread != null) && SettingsThread.IsAlive)
 			{
 				SettingsThread.Abort();
+			}
+
+			if ((ArchiveThread != null) && ArchiveThread.IsAlive)
+			{
+				ArchiveThread.Abort();
 			}
 
 			if ((ReportThread != null) && ReportThread.IsAlive)
@@ -192,6 +203,23 @@ namespace PrinterPeerService
 		public void ThreadProc()
 		{
 			sm = new SettingsMonitor(Settings);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+
+	internal class ArchiveThreadDataContainer
+	{
+		SettingsManager Settings;
+		ArchiveMonitor am;
+
+		public ArchiveThreadDataContainer(SettingsManager Settings)
+		{
+			this.Settings = Settings;
+		}
+
+		public void ThreadProc()
+		{
+			am = new ArchiveMonitor(Settings);
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}
