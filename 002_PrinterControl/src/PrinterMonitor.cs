@@ -54,8 +54,8 @@ namespace PrinterControl
 		    }
 			ConnectionString =
 				"Provider=Microsoft.Jet.OLEDB.4.0; Data Source='" +
-				AppDomain.CurrentDomain.BaseDirectory +
-				"PrinterPeer.mdb'";
+				System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+				"PrinterPeer.mdb") + "'";
 
 			PrinterTimer = new Timer();
 			PrinterTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);

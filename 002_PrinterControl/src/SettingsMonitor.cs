@@ -26,7 +26,7 @@ namespace PrinterControl
 		{
 			SettingsTimer.Enabled = false;
 
-			string WitnessFile = AppDomain.CurrentDomain.BaseDirectory + "$$$witness.____";
+			string WitnessFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "$$$witness.____");
 			if (File.Exists(WitnessFile))
 			{
 				// Reload the settings file.

@@ -61,8 +61,8 @@ namespace PrinterPeerService
 			LogManager.WriteLine("Printer Peer service is starting.", System.Diagnostics.EventLogEntryType.Information, 10021);
 
 			// Resolves the file next to the executable rather than against the process working
-			// directory.
-			string SettingsFile = AppDomain.CurrentDomain.BaseDirectory + "PrinterPeer.config";
+			// directory (mono-service's base directory has no trailing separator).
+			string SettingsFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterPeer.config");
 
 			// Returning early from OnStart still leaves the service reported as running, just with
 			// no worker threads.
