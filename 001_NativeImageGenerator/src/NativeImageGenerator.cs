@@ -14,9 +14,7 @@ namespace NativeImageGenerator
 			Console.WriteLine("Printer Peer Native Image Generator");
 			Console.WriteLine("Copyright (C)2003-2006 Sam Porter <sam.porter@mail.example>\r\n");
 
-			// GetRuntimeDirectory ends with a directory separator, so plain concatenation forms a
-			// valid path.
-			string fileName=System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory()+"Ngen.exe";
+			string fileName=System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(),"Ngen.exe");
 			string[] Files={"PrinterPeer.exe","PrinterControl.dll","PrinterPeerService.exe","ReportBuilder.dll"};
 
 			try

@@ -20,7 +20,7 @@ namespace ServiceInstaller
             string action = args[0].ToLower();
 
             // Assume framework is installed in %WINDIR%\Microsoft.NET\Framework\<version>\*
-            string installutil_dir = System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory() + "InstallUtil.exe ";
+            string installutil_dir = System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "InstallUtil.exe");
 
             // Get the path of PrinterPeerService, all files are installed in the same directory as the installer by the setup project
             string executable_path = AppDomain.CurrentDomain.BaseDirectory + "PrinterPeerService.exe"; 
