@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace System.ServiceProcess
 {
-	public class ServiceController
+	internal class ServiceController
 	{
 		string name, exe, pid;
 		ServiceControllerStatus status;

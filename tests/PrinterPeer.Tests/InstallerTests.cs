@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace PrinterPeer.Tests
+{
+	// ServiceInstaller.exe and NativeImageGenerator.exe run as processes on the programs in bin/,
+	// through the InstallUtil and Ngen stand-ins that stubs/setup.sh puts into Mono's runtime folder.
+	public class InstallerTests
+	{
+		static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../.."));
+		static readonly string Bin = Path.Combine(Root, "bin");
+		const string Registered = "/var/lib/printerpeer/services/Printer Peer Service";
+
+		public InstallerTests()
+		{
+			Run("sh", Path.Combine(Root, "stubs/setup.sh"));
+		}
+
+		static string Run(string program, string arguments)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+			using (Process p = Process.Start(psi))
+			{
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output;
+			}
+		}
+
+		static string Installer(string argument)
+		{
+			return Run("mono", "\"" + Path.Combine(Bin, "ServiceInstaller.exe") + "\" " + argument);
+		}
+
+		// ServiceInstaller and NativeImageGenerator start their tools without waiting for them.
+		static bool Eventually(Func<bool> condition)
+		{
+			for (int i = 0; i < 600 && !condition(); i++)
+				Thread.Sleep(100);
+			return condition();
+		}
+
+		[Fact]
+		public void InstallRegistersTheServiceAndUninstallRemovesIt()
+		{
+			Assert.Contains("Installing Printer Peer Service... Done.", Installer("Install"));
+			Assert.True(Eventually(() => File.Exists(Registered)));
+			Assert.Equal(Path.Combine(Bin, "PrinterPeerService.exe"), File.ReadAllText(Registered));
+
+			Assert.Contains("Uninstalling Printer Peer Service... Done.", Installer("UNINSTALL"));
+			Assert.True(Eventually(() => !File.Exists(Registered)));
+		}
+
+		[Fact]
+		public void NoArgumentPrintsTheUsageAndAnUnknownOneNothingToDo()
+		{
+			Assert.Contains("Please specify action to perform ('install' or 'uninstall')", Installer(""));
+			Assert.Contains("Invalid parameter. Nothing to do.", Installer("remove"));
+		}
+
+		[Fact]
+		public void NativeImageGeneratorLeavesANativeImageOfEachFile()
+		{
+			string[] files = { "PrinterPeer.exe", "PrinterControl.dll", "PrinterPeerService.exe", "ReportBuilder.dll" };
+			foreach (string f in files)
+				File.Delete(Path.Combine(Bin, f + ".so"));
+
+			Assert.Contains("Done.", Run("mono", "\"" + Path.Combine(Bin, "NativeImageGenerator.exe") + "\""));
+			foreach (string f in files)
+			{
+				Assert.True(Eventually(() => File.Exists(Path.Combine(Bin, f + ".so"))), f);
+				File.Delete(Path.Combine(Bin, f + ".so"));
+			}
+		}
+	}
+}
