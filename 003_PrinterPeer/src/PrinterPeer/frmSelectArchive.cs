@@ -229,8 +229,38 @@ namespace PrinterPeer
 			this.Close();
 		}
 
+		/// <summary>
+		/// Drops the selected archive table and its Archives row, then lists the archives again.
+		/// The live log at index 0 is never deleted.
+		/// </summary>
 		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
+			if (lbArchives.SelectedIndex < 1)
+				return;
+			string TableName = (string)lbArchives.Items[lbArchives.SelectedIndex];
+			if (MessageBox.Show("Do you want to delete the archive " + TableName + "? This action cannot be undone.", "Printer Peer", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+				return;
+
+			OleDbConnection Conn = new OleDbConnection(this.ConnectionString);
+			try
+			{
+				Conn.Open();
+				// A table name cannot be a parameter; this one was read from Archives.
+				new OleDbCommand("DROP TABLE [" + TableName + "]", Conn).ExecuteNonQuery();
+				OleDbCommand OLECom = new OleDbCommand("DELETE FROM Archives WHERE TableName = ?", Conn);
+				OLECom.Parameters.AddWithValue("@TableName", TableName);
+				OLECom.ExecuteNonQuery();
+			}
+			catch(OleDbException ex)
+			{
+				LogManager.WriteLine(ex.Message, System.Diagnostics.EventLogEntryType.Error, 11014);
+				MessageBox.Show("Error trying to delete the archive.", "Printer Peer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				Conn.Close();
+			}
+			PopulateArchiveList();
 		}
 	}
 }

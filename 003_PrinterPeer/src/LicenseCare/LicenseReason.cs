@@ -1,0 +1,12 @@
+namespace LicenseCare 
+{
+	public enum LicenseReason
+	{
+		OK,
+		Missing,
+		Invalid,
+		InvalidForThisMachine,
+		Expired,
+		Clock
+	}
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace PrinterPeer
+{
+	/// <summary>
+	/// Asks for the password set on the Password tab. After OK, the caller checks tbPassword.
+	/// </summary>
+	public class frmPassword : System.Windows.Forms.Form
+	{
+		private System.Windows.Forms.Panel panCaption;
+		private System.Windows.Forms.Label lbTitle2;
+		private System.Windows.Forms.Label lbTitle1;
+		private System.Windows.Forms.PictureBox pbPassword;
+		private System.Windows.Forms.Label lbPassword;
+		public System.Windows.Forms.TextBox tbPassword;
+		private System.Windows.Forms.GroupBox gbLine;
+		private System.Windows.Forms.Button btnOK;
+		private System.Windows.Forms.Button btnCancel;
+		private System.ComponentModel.Container components = null;
+
+		public frmPassword()
+		{
+			InitializeComponent();
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows Form Designer generated code
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmPassword));
+			this.panCaption = new System.Windows.Forms.Panel();
+			this.lbTitle2 = new System.Windows.Forms.Label();
+			this.lbTitle1 = new System.Windows.Forms.Label();
+			this.pbPassword = new System.Windows.Forms.PictureBox();
+			this.lbPassword = new System.Windows.Forms.Label();
+			this.tbPassword = new System.Windows.Forms.TextBox();
+			this.gbLine = new System.Windows.Forms.GroupBox();
+			this.btnOK = new System.Windows.Forms.Button();
+			this.btnCancel = new System.Windows.Forms.Button();
+			this.panCaption.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.pbPassword)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// panCaption
+			// 
+			this.panCaption.BackColor = System.Drawing.SystemColors.ControlLightLight;
+			this.panCaption.Controls.Add(this.lbTitle2);
+			this.panCaption.Controls.Add(this.lbTitle1);
+			this.panCaption.Controls.Add(this.pbPassword);
+			this.panCaption.Dock = System.Windows.Forms.DockStyle.Top;
+			this.panCaption.Location = new System.Drawing.Point(0, 0);
+			this.panCaption.Name = "panCaption";
+			this.panCaption.Size = new System.Drawing.Size(320, 40);
+			this.panCaption.TabIndex = 4;
+			// 
+			// lbTitle2
+			// 
+			this.lbTitle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lbTitle2.Location = new System.Drawing.Point(16, 20);
+			this.lbTitle2.Name = "lbTitle2";
+			this.lbTitle2.Size = new System.Drawing.Size(240, 16);
+			this.lbTitle2.TabIndex = 1;
+			this.lbTitle2.Text = "Type the Printer Peer password to continue.";
+			// 
+			// lbTitle1
+			// 
+			this.lbTitle1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lbTitle1.Location = new System.Drawing.Point(16, 4);
+			this.lbTitle1.Name = "lbTitle1";
+			this.lbTitle1.Size = new System.Drawing.Size(80, 16);
+			this.lbTitle1.TabIndex = 0;
+			this.lbTitle1.Text = "Password";
+			// 
+			// pbPassword
+			// 
+			this.pbPassword.Image = ((System.Drawing.Image)(resources.GetObject("pbPassword.Image")));
+			this.pbPassword.Location = new System.Drawing.Point(280, 4);
+			this.pbPassword.Name = "pbPassword";
+			this.pbPassword.Size = new System.Drawing.Size(32, 32);
+			this.pbPassword.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this.pbPassword.TabIndex = 2;
+			this.pbPassword.TabStop = false;
+			// 
+			// lbPassword
+			// 
+			this.lbPassword.Location = new System.Drawing.Point(8, 60);
+			this.lbPassword.Name = "lbPassword";
+			this.lbPassword.Size = new System.Drawing.Size(72, 16);
+			this.lbPassword.TabIndex = 5;
+			this.lbPassword.Text = "Password";
+			// 
+			// tbPassword
+			// 
+			this.tbPassword.Location = new System.Drawing.Point(88, 56);
+			this.tbPassword.MaxLength = 100;
+			this.tbPassword.Name = "tbPassword";
+			this.tbPassword.PasswordChar = '*';
+			this.tbPassword.Size = new System.Drawing.Size(224, 20);
+			this.tbPassword.TabIndex = 0;
+			// 
+			// gbLine
+			// 
+			this.gbLine.Location = new System.Drawing.Point(8, 92);
+			this.gbLine.Name = "gbLine";
+			this.gbLine.Size = new System.Drawing.Size(304, 4);
+			this.gbLine.TabIndex = 6;
+			this.gbLine.TabStop = false;
+			// 
+			// btnOK
+			// 
+			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnOK.Location = new System.Drawing.Point(69, 108);
+			this.btnOK.Name = "btnOK";
+			this.btnOK.Size = new System.Drawing.Size(75, 23);
+			this.btnOK.TabIndex = 1;
+			this.btnOK.Text = "&OK";
+			// 
+			// btnCancel
+			// 
+			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.btnCancel.Location = new System.Drawing.Point(177, 108);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(75, 23);
+			this.btnCancel.TabIndex = 2;
+			this.btnCancel.Text = "&Cancel";
+			// 
+			// frmPassword
+			// 
+			this.AcceptButton = this.btnOK;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.CancelButton = this.btnCancel;
+			this.ClientSize = new System.Drawing.Size(320, 143);
+			this.Controls.Add(this.gbLine);
+			this.Controls.Add(this.panCaption);
+			this.Controls.Add(this.lbPassword);
+			this.Controls.Add(this.tbPassword);
+			this.Controls.Add(this.btnOK);
+			this.Controls.Add(this.btnCancel);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "frmPassword";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "Password";
+			this.panCaption.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.pbPassword)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+		#endregion
+	}
+}
