@@ -1,7 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using PrinterControl;
+using PrinterPeer;
 using Xunit;
 
 namespace PrinterPeer.Tests
@@ -74,6 +78,36 @@ namespace PrinterPeer.Tests
 				Assert.True(Eventually(() => File.Exists(Path.Combine(Bin, f + ".so"))), f);
 				File.Delete(Path.Combine(Bin, f + ".so"));
 			}
+		}
+	
+		[Fact]
+		public void ServiceStatusTabStartsAndStopsTheInstalledService()
+		{
+			Installer("install");
+			Assert.True(Eventually(() => File.Exists(Registered)));
+			using (frmSettings form = new frmSettings(new SettingsManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config")), 10, true, SettingsTab.tabNone))
+			{
+				form.Show();
+				Label status = (Label)typeof(frmSettings).GetField("lbServiceStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Func<string, bool> shows = text =>
+				{
+					Call(form, "UpdateServiceStatus");
+					return status.Text == "Service Status: " + text;
+				};
+				Assert.True(Eventually(() => shows("Stopped")));
+
+				Call(form, "btnStartService_Click", null, EventArgs.Empty);
+				Assert.True(Eventually(() => shows("Running")));
+				Call(form, "btnStopService_Click", null, EventArgs.Empty);
+				Assert.True(Eventually(() => shows("Stopped")));
+			}
+			Installer("uninstall");
+			Assert.True(Eventually(() => !File.Exists(Registered)));
+		}
+
+		static void Call(object o, string method, params object[] args)
+		{
+			o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 	}
 }
