@@ -15,8 +15,8 @@ namespace PrinterControl
         {
             this.ConnectionString =
                 "Provider=Microsoft.Jet.OLEDB.4.0; Data Source='" +
-                AppDomain.CurrentDomain.BaseDirectory +
-                "PrinterPeer.mdb'";
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "PrinterPeer.mdb") + "'";
             Conn = new OleDbConnection(ConnectionString);
         }
 
@@ -96,7 +96,7 @@ namespace PrinterControl
             {
                 DataSet ds = new DataSet();
                 new OleDbDataAdapter("SELECT * FROM " + Table, ConnectionString).Fill(ds, Table);
-                string Folder = AppDomain.CurrentDomain.BaseDirectory + "Archives";
+                string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Archives");
                 Directory.CreateDirectory(Folder);
                 ds.WriteXml(Path.Combine(Folder, Table + ".xml"));
             }

@@ -61,6 +61,37 @@ namespace PrinterPeer.Tests
 			Assert.Equal(13, saved.GetUserSettings("raise").Credit);
 		}
 
+		[Fact]
+		public void ReportIsMailedOnlyOnceItsIntervalIsDueAndHoldsTheLoggedJobs()
+		{
+			LogTests.FixBaseDirectory();
+			new LogOperations().CleanUpLog();
+			LogTests.Record("Quarterly.doc", DateTime.UtcNow);
+			SmtpSink sink = new SmtpSink();
+			SettingsManager sm = NewSettings();
+			sm.Sett.SendReport = true;
+			sm.Sett.SendReportEmailAddress = "boss@example.org";
+			sm.Sett.SMTPServer = "127.0.0.1";
+			sm.Sett.SMTPPort = sink.Port;
+			sm.Sett.SendReportInterval = 7;
+			sm.Sett.ReportLastSent = DateTime.Now.AddDays(-6);
+			ReportMonitor rm = new ReportMonitor(sm);
+
+			Tick(rm);
+			Assert.False(sink.Received.Wait(500));
+
+			DateTime due = DateTime.Now.AddDays(-7);
+			sm.Sett.ReportLastSent = due;
+			Tick(rm);
+			string mail = sink.Received.Result;
+			Assert.Contains("RCPT TO:<boss@example.org>", mail);
+			Assert.Contains("Quarterly.doc", mail);
+			Assert.True(sm.Sett.ReportLastSent > due);
+			SettingsManager saved = new SettingsManager(GetFile(sm));
+			saved.LoadFromFile();
+			Assert.Equal(sm.Sett.ReportLastSent, saved.Sett.ReportLastSent);
+		}
+
 		private static string GetFile(SettingsManager sm)
 		{
 			return (string)typeof(SettingsManager).GetField("SettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sm);
