@@ -1785,6 +1785,10 @@ namespace PrinterPeer
                     tcSettings.TabPages.Remove(tpUsers);
                     break;
             }
+            // Selecting again shows the first page left; Mono leaves it hidden when it takes the
+            // place of the selected page removed above.
+            tcSettings.SelectedIndex = -1;
+            tcSettings.SelectedIndex = 0;
            
         }
 
