@@ -14,7 +14,9 @@ namespace PrinterPeerService
 		private System.ComponentModel.Container components = null;
 		private Thread PeerThread;
 		private Thread SettingsThread;
+		private Thread ArchiveThread;
 		private Thread ReportThread;
+		private Thread CreditThread;
 		private volatile SettingsManager Settings;
 
 		public PrinterPeerService()
@@ -61,8 +63,8 @@ namespace PrinterPeerService
 			LogManager.WriteLine("Printer Peer service is starting.", System.Diagnostics.EventLogEntryType.Information, 10021);
 
 			// Resolves the file next to the executable rather than against the process working
-			// directory.
-			string SettingsFile = AppDomain.CurrentDomain.BaseDirectory + "PrinterPeer.config";
+			// directory (mono-service's base directory has no trailing separator).
+			string SettingsFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterPeer.config");
 
 			// Returning early from OnStart still leaves the service reported as running, just with
 			// no worker threads.
@@ -106,10 +108,20 @@ namespace PrinterPeerService
 			SettingsThread.Start();
 			LogManager.WriteLine("Spawned settings control thread.", System.Diagnostics.EventLogEntryType.Information, 10016);
 
+			// start archive thread
+			ArchiveThreadDataContainer ATDC = new ArchiveThreadDataContainer(Settings);
+			ArchiveThread = new Thread(new ThreadStart(ATDC.ThreadProc));
+			ArchiveThread.Start();
+
 			// start report thread
 			ReportThreadDataContainer RTDC = new ReportThreadDataContainer(Settings);
 			ReportThread = new Thread(new ThreadStart(RTDC.ThreadProc));
 			ReportThread.Start();
+
+			// start credit thread
+			CreditThreadDataContainer CTDC = new CreditThreadDataContainer(Settings);
+			CreditThread = new Thread(new ThreadStart(CTDC.ThreadProc));
+			CreditThread.Start();
 
 			LogManager.WriteLine("Printer Peer service has started.", System.Diagnostics.EventLogEntryType.Information, 10022);
 		}
@@ -132,9 +144,19 @@ namespace PrinterPeerService
 				SettingsThread.Abort();
 			}
 
+			if ((ArchiveThread != null) && ArchiveThread.IsAlive)
+			{
+				ArchiveThread.Abort();
+			}
+
 			if ((ReportThread != null) && ReportThread.IsAlive)
 			{
 				ReportThread.Abort();
+			}
+
+			if ((CreditThread != null) && CreditThread.IsAlive)
+			{
+				CreditThread.Abort();
 			}
 
 			LogManager.WriteLine("Printer Peer service has stopped.", System.Diagnostics.EventLogEntryType.Information, 10024);
@@ -185,6 +207,23 @@ namespace PrinterPeerService
 		}
 	}
 
+	internal class ArchiveThreadDataContainer
+	{
+		SettingsManager Settings;
+		ArchiveMonitor am;
+
+		public ArchiveThreadDataContainer(SettingsManager Settings)
+		{
+			this.Settings = Settings;
+		}
+
+		public void ThreadProc()
+		{
+			am = new ArchiveMonitor(Settings);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+
 	internal class ReportThreadDataContainer
 	{
 		SettingsManager Settings;
@@ -198,6 +237,23 @@ namespace PrinterPeerService
 		public void ThreadProc()
 		{
 			rm = new ReportMonitor(Settings);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+
+	internal class CreditThreadDataContainer
+	{
+		SettingsManager Settings;
+		CreditMonitor cm;
+
+		public CreditThreadDataContainer(SettingsManager Settings)
+		{
+			this.Settings = Settings;
+		}
+
+		public void ThreadProc()
+		{
+			cm = new CreditMonitor(Settings);
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}
