@@ -15,11 +15,12 @@ namespace PrinterPeer
 		static void Main()
 		{
 			LicenseCare.LicenseChecker lc = new LicenseCare.LicenseChecker(AppDomain.CurrentDomain.BaseDirectory + GlobalItems.LicenseFile, GlobalItems.DSAParameters);
-			// Without a licence that allows running, only the licence window opens. A licence it
-			// copies into the program folder is read at the next start.
+			// Without a licence that allows running, only the licence window opens, as a dialog so
+			// that its Cancel button closes it. A licence it copies into the program folder is read
+			// at the next start.
 			if (!lc.RunAllowed)
 			{
-				Application.Run(new frmLicenseTracker(lc));
+				new frmLicenseTracker(lc).ShowDialog();
 				return;
 			}
 			if (lc.TimeLimitedLicense())
