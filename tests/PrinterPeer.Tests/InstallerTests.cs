@@ -81,7 +81,7 @@ namespace PrinterPeer.Tests
 		}
 	
 		[Fact]
-		public void ServiceStatusTabStartsAndStopsTheInstalledService()
+		public void ServiceStatusTabStartsRestartsAndStopsTheInstalledService()
 		{
 			Installer("install");
 			Assert.True(Eventually(() => File.Exists(Registered)));
@@ -98,6 +98,10 @@ namespace PrinterPeer.Tests
 
 				Call(form, "btnStartService_Click", null, EventArgs.Empty);
 				Assert.True(Eventually(() => shows("Running")));
+				Func<string> lockPid = () => { try { return File.ReadAllText("/tmp/PrinterPeerService.lock"); } catch (IOException) { return null; } };
+				string pid = lockPid();
+				Call(form, "btnRestartService_Click", null, EventArgs.Empty);
+				Assert.True(Eventually(() => shows("Running") && lockPid() != pid));
 				Call(form, "btnStopService_Click", null, EventArgs.Empty);
 				Assert.True(Eventually(() => shows("Stopped")));
 			}
