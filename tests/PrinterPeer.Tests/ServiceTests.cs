@@ -53,5 +53,24 @@ namespace PrinterPeer.Tests
 			Assert.Contains("InstanceID: 10002", log);
 			Assert.DoesNotContain("Monitoring printer", log);
 		}
+	
+		[Fact]
+		public void EventLogTakesEntriesOnItsSourceAndEmptyLogClearsThem()
+		{
+			string events = Path.Combine(Path.GetTempPath(), "pp-events-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + events);
+			Func<string[]> entries = () => Directory.GetFiles(events, "*.log", SearchOption.AllDirectories);
+			try
+			{
+				LogManager.WriteLine("Hello from the tests.");
+				Assert.Contains(entries(), f => File.ReadAllText(f).Contains("Source: Printer Peer") && File.ReadAllText(f).Contains("Hello from the tests."));
+				LogManager.EmptyLog();
+				Assert.Empty(entries());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+			}
+		}
 	}
 }
