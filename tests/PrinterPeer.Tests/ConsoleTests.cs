@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using LicenseCare;
 using PrinterControl;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
@@ -28,14 +29,9 @@ namespace PrinterPeer.Tests
 			LogTests.FixBaseDirectory();
 		}
 
-		private static T Get<T>(object o, string Field)
-		{
-			return (T)o.GetType().GetField(Field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-		}
-
 		private static void Call(object o, string Method)
 		{
-			o.GetType().GetMethod(Method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+			Reflect.Call(o, Method, null, EventArgs.Empty);
 		}
 
 		// Acts on the next modal dialog (a form's ShowDialog or a MessageBox) once it is open.
@@ -71,7 +67,7 @@ namespace PrinterPeer.Tests
 
 		private static SettingsManager Reload(SettingsManager sm)
 		{
-			SettingsManager loaded = new SettingsManager((string)typeof(SettingsManager).GetField("SettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sm));
+			SettingsManager loaded = new SettingsManager(Get<string>(sm, "SettingsFile"));
 			loaded.LoadFromFile();
 			return loaded;
 		}

@@ -5,17 +5,13 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
 	// The forms need DISPLAY. The directory stand-in is started here unless it runs already.
 	public class DirectoryTests
 	{
-		static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-		}
-
 		[Fact]
 		public void SelectMultipleUsersListsALocalGroupsUsers()
 		{
@@ -24,7 +20,7 @@ namespace PrinterPeer.Tests
 			using (frmSelectMultipleUsers form = new frmSelectMultipleUsers())
 			{
 				form.Show();
-				ComboBox groups = Field<ComboBox>(form, "cbGroups");
+				ComboBox groups = Get<ComboBox>(form, "cbGroups");
 				Assert.Contains("ppprinting", groups.Items.Cast<string>());
 				groups.SelectedItem = "ppprinting";
 				Assert.Equal(new[] { "ppann", "ppbert" }, form.lboxUsers.Items.Cast<string>());
@@ -43,11 +39,11 @@ namespace PrinterPeer.Tests
 			using (frmSelectActiveDirectoryUsers form = new frmSelectActiveDirectoryUsers())
 			{
 				form.Show();
-				ListBox users = Field<ListBox>(form, "lboxUsers");
+				ListBox users = Get<ListBox>(form, "lboxUsers");
 				Assert.Equal(new[] { "alice", "bob", "carol" }, users.Items.Cast<string>());
 				users.SetSelected(0, true);
 				users.SetSelected(2, true);
-				Field<Button>(form, "btnOK").PerformClick();
+				Get<Button>(form, "btnOK").PerformClick();
 				Assert.Equal(new[] { "alice", "carol" }, form.SelectedActiveDirectoryUsers.Cast<string>());
 			}
 		}

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using PrinterControl;
 using PrinterPeer;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
@@ -88,7 +89,7 @@ namespace PrinterPeer.Tests
 			using (frmSettings form = new frmSettings(new SettingsManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config")), 10, true, SettingsTab.tabNone))
 			{
 				form.Show();
-				Label status = (Label)typeof(frmSettings).GetField("lbServiceStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Label status = Get<Label>(form, "lbServiceStatus");
 				Func<string, bool> shows = text =>
 				{
 					Call(form, "UpdateServiceStatus");
@@ -107,11 +108,6 @@ namespace PrinterPeer.Tests
 			}
 			Installer("uninstall");
 			Assert.True(Eventually(() => !File.Exists(Registered)));
-		}
-
-		static void Call(object o, string method, params object[] args)
-		{
-			o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 	}
 }

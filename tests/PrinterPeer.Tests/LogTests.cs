@@ -35,8 +35,7 @@ namespace PrinterPeer.Tests
 				.SetValue(pm, new LogOperations().ConnectionString);
 			PrinterSpooler.JobInfo ji = new PrinterSpooler.JobInfo { PrinterName = "Laser", UserName = "john",
 				Document = Document, TotalPages = 2, Copies = 1, Duplex = 1, Submitted = Submitted, JobCost = 0.5 };
-			typeof(PrinterMonitor).GetMethod("RecordData", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(pm, new object[] { ji });
+			Reflect.Call(pm, "RecordData", ji);
 		}
 
 		internal static object Scalar(string Sql)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using PrinterControl;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
@@ -10,8 +11,7 @@ namespace PrinterPeer.Tests
 	{
 		private static void Tick(object monitor)
 		{
-			monitor.GetType().GetMethod("OnTimedEvent", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(monitor, new object[] { null, null });
+			Call(monitor, "OnTimedEvent", null, null);
 		}
 
 		private static SettingsManager NewSettings()
@@ -94,7 +94,7 @@ namespace PrinterPeer.Tests
 
 		private static string GetFile(SettingsManager sm)
 		{
-			return (string)typeof(SettingsManager).GetField("SettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sm);
+			return Get<string>(sm, "SettingsFile");
 		}
 	}
 }

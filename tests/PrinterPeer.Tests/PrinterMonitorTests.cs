@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Mono.Data.Sqlite;
 using PrinterControl;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
@@ -64,7 +65,7 @@ namespace PrinterPeer.Tests
 		// Waits until the jobs are logged and have left the monitor's pool (the settings are then saved).
 		private Dictionary<string, string> WaitForLog(int Jobs)
 		{
-			ArrayList pool = (ArrayList)typeof(PrinterMonitor).GetField("JobPool", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Monitor);
+			ArrayList pool = Get<ArrayList>(Monitor, "JobPool");
 			WaitFor(() => Log().Count == Jobs && pool.Count == 0);
 			Assert.Empty(Directory.GetFiles(Path.Combine(Spool, Printer)));
 			return Log();

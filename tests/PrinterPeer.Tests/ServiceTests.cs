@@ -6,6 +6,7 @@ using System.ServiceProcess;
 using System.Threading;
 using PrinterControl;
 using Xunit;
+using static PrinterPeer.Tests.Reflect;
 
 namespace PrinterPeer.Tests
 {
@@ -29,7 +30,7 @@ namespace PrinterPeer.Tests
 				Thread.Sleep(50);
 			}
 			// Stopped, so that it leaves other tests' witness files alone.
-			((System.Timers.Timer)typeof(SettingsMonitor).GetField("SettingsTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor)).Dispose();
+			Get<System.Timers.Timer>(monitor, "SettingsTimer").Dispose();
 			Assert.False(File.Exists(witness));
 			Assert.True(service.IsKnownUser("john"));
 		}
