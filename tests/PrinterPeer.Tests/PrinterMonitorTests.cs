@@ -182,6 +182,7 @@ namespace PrinterPeer.Tests
 			Assert.Contains("RCPT TO:<admin@example.org>", mail);
 			Assert.Contains("To host \\\\" + Printer + "PC: " + text, mail);
 			Assert.Contains(Printer + "PC: " + text + "\n", Messages());
+			WaitForLog(1);
 		}
 	}
 }

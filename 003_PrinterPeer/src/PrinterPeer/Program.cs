@@ -25,7 +25,12 @@ namespace PrinterPeer
 			}
 			if (lc.TimeLimitedLicense())
 			{
-				new frmRegister(lc.GetDaysRemaining(), Convert.ToInt32(lc.License.GetValueByKey("ValidForDays")), true).ShowDialog();
+				frmRegister Reminder = new frmRegister(lc.GetDaysRemaining(), Convert.ToInt32(lc.License.GetValueByKey("ValidForDays")), true);
+				Reminder.ShowDialog();
+				// Buy Now opens the store page and ends the program; Application.Exit alone does not
+				// stop Main from going on.
+				if (Reminder.rbBuyNow.Checked)
+					return;
 			}
 
 			// The same file the service reads; a missing one leaves the defaults.

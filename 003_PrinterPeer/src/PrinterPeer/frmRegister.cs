@@ -18,7 +18,7 @@ namespace PrinterPeer
 		private System.Windows.Forms.Label lbDaysRemaining;
 		private System.Windows.Forms.RadioButton rbContinueEvaluation;
 		private System.Windows.Forms.GroupBox gbSeparator1;
-		private System.Windows.Forms.RadioButton rbBuyNow;
+		internal System.Windows.Forms.RadioButton rbBuyNow;
 		private System.Windows.Forms.Label lbText2;
 		private System.Windows.Forms.GroupBox gbSeparator2;
 		private System.Windows.Forms.Button btnContinue;
