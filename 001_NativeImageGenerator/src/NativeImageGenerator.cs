@@ -24,9 +24,8 @@ namespace NativeImageGenerator
 				{
 					Console.WriteLine("Generating native image for {0}...",Files[i]);
 					string parameters=" /nologo /silent \""+AppDomain.CurrentDomain.BaseDirectory+Files[i]+"\"";
-					// Process.Start returns without waiting, so each Ngen run overlaps the next
-					// and Done. can print before any finishes.
-					Process.Start(fileName,parameters);
+					// Each Ngen run is waited for, so Done. prints after the last one.
+					Process.Start(fileName,parameters).WaitForExit();
 				}
 			}
 			catch(Exception ex)

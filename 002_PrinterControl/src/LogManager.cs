@@ -24,9 +24,11 @@ namespace PrinterControl
         public static void WriteLine(string Text, EventLogEntryType EntryType,
                              int EventID)
         {
-            EventLog EL = new EventLog();
-            EL.Source = LogSource;
-            EL.WriteEntry(Text, EntryType, EventID);
+            using (EventLog EL = new EventLog())
+            {
+                EL.Source = LogSource;
+                EL.WriteEntry(Text, EntryType, EventID);
+            }
         }
 
         public static void WriteLine(string Text)

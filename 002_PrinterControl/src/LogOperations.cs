@@ -25,8 +25,14 @@ namespace PrinterControl
             OleDbCommand OLECom = new OleDbCommand("DELETE FROM PrintLog",
                 Conn);
             Conn.Open();
-            OLECom.ExecuteNonQuery();
-            Conn.Close();
+            try
+            {
+                OLECom.ExecuteNonQuery();
+            }
+            finally
+            {
+                Conn.Close();
+            }
         }
 
         public void CleanUpLog(int Days)
@@ -35,8 +41,14 @@ namespace PrinterControl
                 = new OleDbCommand("DELETE FROM PrintLog WHERE (Now() - Submitted) >= " +
                     (Days - 1), Conn);
             Conn.Open();
-            OLECom.ExecuteNonQuery();
-            Conn.Close();
+            try
+            {
+                OLECom.ExecuteNonQuery();
+            }
+            finally
+            {
+                Conn.Close();
+            }
         }
 
         // Moves the rows submitted before the current day, week (from Monday), month or year

@@ -65,135 +65,96 @@ namespace PrinterControl
         
 		private void OnTimedEvent(object source, ElapsedEventArgs e)
 		{
-			if (Processing)
+			// The timer fires on pool threads, so the check and the set are made under one lock.
+			lock (JobPool)
 			{
-				return;
-			}
-			
-			Processing = true;
-			CurrentJobs = PrinterSpooler.GetJobs(PrinterName);
-
-			// Pause all jobs in queue that have not been analyzed yet.
-			foreach(PrinterSpooler.JobInfo JI1 in CurrentJobs)
-			{
-			    bool Found = false;
-				foreach(PrinterSpooler.JobInfo JI2 in JobPool)
+				if (Processing)
 				{
-					if (JI1.JobId == JI2.JobId)
-					{
-						Found = JI2.Analyzed;
-					}
+					return;
 				}
-
-				if (!Found)
-				{
-					PrinterSpooler.PauseJob(PrinterName, JI1.JobId);
-				}
+				Processing = true;
 			}
-
-			// Update job status and add new jobs to the job pool.
-			foreach(PrinterSpooler.JobInfo JI1 in CurrentJobs)
+			// A pass that throws (a spooler or database error) still ends in finally, so the next
+			// tick runs.
+			try
 			{
-				if ((JI1.Status & 8) != 8)
+				CurrentJobs = PrinterSpooler.GetJobs(PrinterName);
+
+				// Pause all jobs in queue that have not been analyzed yet.
+				foreach(PrinterSpooler.JobInfo JI1 in CurrentJobs)
 				{
-					// Reverse lookup.
-					// Allow this boolean to check if object was NOT found.
-					bool Found = false;
-					for (int i = 0; i < JobPool.Count; i ++)
+				    bool Found = false;
+					foreach(PrinterSpooler.JobInfo JI2 in JobPool)
 					{
-						PrinterSpooler.JobInfo JI2 =
-							(PrinterSpooler.JobInfo)JobPool[i];
 						if (JI1.JobId == JI2.JobId)
 						{
-							// This job already exists in the pool.
-							// Update status.
-							JI2.Status = JI1.Status;
-							JI2.PagesPrinted = JI1.PagesPrinted;
-							Found = true;
-							break;
+							Found = JI2.Analyzed;
 						}
 					}
-					
+
 					if (!Found)
 					{
-						JobPool.Add(JI1);
+						PrinterSpooler.PauseJob(PrinterName, JI1.JobId);
 					}
 				}
-			}
 
-			// Analyze jobs.
-			for (int i=0; i<JobPool.Count; i++)
-			{
-				PrinterSpooler.JobInfo JI = (PrinterSpooler.JobInfo)JobPool[i];
-
-				if (!JI.Analyzed)
+				// Update job status and add new jobs to the job pool.
+				foreach(PrinterSpooler.JobInfo JI1 in CurrentJobs)
 				{
-					_tagPrinterSettings PS = Settings.GetPrinterSettings(JI.PrinterName);
-					JI.JobCost = PS.CostPerPage * JI.TotalPages * JI.Copies;
-					// Any duplex mode other than simplex (1) halves the cost.
-					if (JI.Duplex != 1)
+					if ((JI1.Status & 8) != 8)
 					{
-						JI.JobCost /= 2;
-					}
-
-					// Check if user is known.
-					bool KnownUser = Settings.IsKnownUser(JI.UserName);
-					if (!KnownUser)
-					{
-						if (!JI.Denied && !Settings.Sett.EnableUnknownUserAccess)
+						// Reverse lookup.
+						// Allow this boolean to check if object was NOT found.
+						bool Found = false;
+						for (int i = 0; i < JobPool.Count; i ++)
 						{
-							JI.Denied = true;
-							JI.DenialReason = "Unknown user.";
-						}
-						if (Settings.Sett.UnknownUserSendAlert)
-						{
-							string Text = ProcessMessage(Settings.Sett.UnknownUserText,
-								JI.PrinterName);
-							SendNetworkMessage(JI.HostName, Text);
-
-							if (Settings.Sett.SendUserNotifications)
+							PrinterSpooler.JobInfo JI2 =
+								(PrinterSpooler.JobInfo)JobPool[i];
+							if (JI1.JobId == JI2.JobId)
 							{
-								SendEmailNotification("To host " + JI.HostName + ": " + Text);
+								// This job already exists in the pool.
+								// Update status.
+								JI2.Status = JI1.Status;
+								JI2.PagesPrinted = JI1.PagesPrinted;
+								Found = true;
+								break;
 							}
 						}
-					}
-
-					// Check non-Windows NT clients.
-					if (JI.TotalPages == 0 && !JI.Denied
-						&& !Settings.Sett.EnableNonWindowsNTClients)
-					{
-						JI.Denied = true;
-						JI.DenialReason = "Non-Windows NT user.";
-					}
-
-					// If user is known, check settings.
-					if (KnownUser)
-					{
-						// Check user access rights.
-						if (!Settings.HasAccess(JI.UserName, JI.PrinterName) && !JI.Denied)
+					
+						if (!Found)
 						{
-							JI.Denied = true;
-							JI.DenialReason = "Access denied to printer "
-								+ JI.PrinterName + ".";
+							JobPool.Add(JI1);
 						}
-						_tagUserSettings US = Settings.GetUserSettings(JI.UserName);
+					}
+				}
 
-						// Check user credit.
-						if (US.EnableCreditControl && US.Credit < JI.JobCost)
+				// Analyze jobs.
+				for (int i=0; i<JobPool.Count; i++)
+				{
+					PrinterSpooler.JobInfo JI = (PrinterSpooler.JobInfo)JobPool[i];
+
+					if (!JI.Analyzed)
+					{
+						_tagPrinterSettings PS = Settings.GetPrinterSettings(JI.PrinterName);
+						JI.JobCost = PS.CostPerPage * JI.TotalPages * JI.Copies;
+						// Any duplex mode other than simplex (1) halves the cost.
+						if (JI.Duplex != 1)
 						{
-							if (!JI.Denied)
+							JI.JobCost /= 2;
+						}
+
+						// Check if user is known.
+						bool KnownUser = Settings.IsKnownUser(JI.UserName);
+						if (!KnownUser)
+						{
+							if (!JI.Denied && !Settings.Sett.EnableUnknownUserAccess)
 							{
 								JI.Denied = true;
-								JI.DenialReason = "Current user credit ("
-									+ Settings.Sett.GlobalCurrency + " "
-									+ US.Credit + ") is less than job cost ("
-									+ Settings.Sett.GlobalCurrency + " "
-									+ JI.JobCost + ").";
+								JI.DenialReason = "Unknown user.";
 							}
-
-							if (US.CreditSendAlert)
+							if (Settings.Sett.UnknownUserSendAlert)
 							{
-								string Text = ProcessMessage(US.NoCreditText, US,
+								string Text = ProcessMessage(Settings.Sett.UnknownUserText,
 									JI.PrinterName);
 								SendNetworkMessage(JI.HostName, Text);
 
@@ -204,34 +165,42 @@ namespace PrinterControl
 							}
 						}
 
-						// Check filenames.
-						if (US.EnableFilenameControl)
+						// Check non-Windows NT clients.
+						if (JI.TotalPages == 0 && !JI.Denied
+							&& !Settings.Sett.EnableNonWindowsNTClients)
 						{
-							string Filename = string.Empty;
-							bool Found = false;
-							
-							foreach (string s in US.Filenames)
-							{
-								if (JI.Document.ToLower().IndexOf(s.ToLower()) != -1)
-								{
-									Found = true;
-									Filename = s;
-									break;
-								}
-							}
+							JI.Denied = true;
+							JI.DenialReason = "Non-Windows NT user.";
+						}
 
-							if (Found)
+						// If user is known, check settings.
+						if (KnownUser)
+						{
+							// Check user access rights.
+							if (!Settings.HasAccess(JI.UserName, JI.PrinterName) && !JI.Denied)
 							{
-								if (!JI.Denied && US.FilenameDenyPrinting)
+								JI.Denied = true;
+								JI.DenialReason = "Access denied to printer "
+									+ JI.PrinterName + ".";
+							}
+							_tagUserSettings US = Settings.GetUserSettings(JI.UserName);
+
+							// Check user credit.
+							if (US.EnableCreditControl && US.Credit < JI.JobCost)
+							{
+								if (!JI.Denied)
 								{
 									JI.Denied = true;
-									JI.DenialReason = "Document names containing "
-										+ Filename + " are not allowed.";
+									JI.DenialReason = "Current user credit ("
+										+ Settings.Sett.GlobalCurrency + " "
+										+ US.Credit + ") is less than job cost ("
+										+ Settings.Sett.GlobalCurrency + " "
+										+ JI.JobCost + ").";
 								}
-								
-								if (US.FilenameSendAlert)
+
+								if (US.CreditSendAlert)
 								{
-									string Text = ProcessMessage(US.FilenameMessageText, US,
+									string Text = ProcessMessage(US.NoCreditText, US,
 										JI.PrinterName);
 									SendNetworkMessage(JI.HostName, Text);
 
@@ -241,112 +210,153 @@ namespace PrinterControl
 									}
 								}
 							}
-						}
 
-						// Check page count.
-						if (US.EnablePageCountControl
-							&& (JI.Copies * JI.TotalPages) > US.PageCountThreshold
-							&& !JI.Denied)
-						{
-							if (US.PageCountDenyPrinting)
+							// Check filenames.
+							if (US.EnableFilenameControl)
 							{
-								JI.Denied = true;
-								JI.DenialReason = "Number of pages is greater than the configured "
-									+ US.PageCountThreshold + " page threshold.";
+								string Filename = string.Empty;
+								bool Found = false;
+							
+								foreach (string s in US.Filenames)
+								{
+									if (JI.Document.ToLower().IndexOf(s.ToLower()) != -1)
+									{
+										Found = true;
+										Filename = s;
+										break;
+									}
+								}
+
+								if (Found)
+								{
+									if (!JI.Denied && US.FilenameDenyPrinting)
+									{
+										JI.Denied = true;
+										JI.DenialReason = "Document names containing "
+											+ Filename + " are not allowed.";
+									}
+								
+									if (US.FilenameSendAlert)
+									{
+										string Text = ProcessMessage(US.FilenameMessageText, US,
+											JI.PrinterName);
+										SendNetworkMessage(JI.HostName, Text);
+
+										if (Settings.Sett.SendUserNotifications)
+										{
+											SendEmailNotification("To host " + JI.HostName + ": " + Text);
+										}
+									}
+								}
 							}
 
-							if (US.PageCountSendAlert)
+							// Check page count.
+							if (US.EnablePageCountControl
+								&& (JI.Copies * JI.TotalPages) > US.PageCountThreshold
+								&& !JI.Denied)
 							{
-								string Text = ProcessMessage(US.PageCountMessageText, US,
-									JI.PrinterName);
-								SendNetworkMessage(JI.HostName, Text);
+								if (US.PageCountDenyPrinting)
+								{
+									JI.Denied = true;
+									JI.DenialReason = "Number of pages is greater than the configured "
+										+ US.PageCountThreshold + " page threshold.";
+								}
+
+								if (US.PageCountSendAlert)
+								{
+									string Text = ProcessMessage(US.PageCountMessageText, US,
+										JI.PrinterName);
+									SendNetworkMessage(JI.HostName, Text);
 								
+									if (Settings.Sett.SendUserNotifications)
+									{
+										SendEmailNotification("To host " + JI.HostName + ": " + Text);
+									}
+								}
+							}
+						}
+
+						// Check if job was denied due to any settings.
+						if (JI.Denied)
+						{
+							PrinterSpooler.CSCancelJob(JI.PrinterName, JI.JobId);
+						}
+
+						JI.Analyzed = true;
+					}
+				}
+
+				// Resume analyzed jobs.
+				foreach(PrinterSpooler.JobInfo JI in CurrentJobs)
+				{
+					if (JI.Analyzed && !JI.Denied)
+					{
+						PrinterSpooler.ResumeJob(JI.PrinterName, JI.JobId);
+					}
+				}
+
+				// Remove finished jobs from pool.
+				for (int i=0; i<JobPool.Count; i++)
+				{
+					PrinterSpooler.JobInfo JI = (PrinterSpooler.JobInfo)JobPool[i];
+					bool Exists = false;
+					foreach(PrinterSpooler.JobInfo JI2 in CurrentJobs)
+					{
+						if (JI.JobId == JI2.JobId)
+						{
+							Exists = true;
+							break;
+						}
+					}
+					// If the job has finished (ie - no longer in the queue), remove from pool.
+					if (!Exists)
+					{
+						RecordData(JI);
+
+						// Set the number of pages printed:
+						// Printer record:
+						int Index = Settings.GetPrinterIndex(JI.PrinterName);
+						if (Index != -1 && !JI.Denied)
+						{
+							_tagPrinterSettings PS = Settings.Sett.Printers[Index];
+							PS.PagesPrinted += (uint)(JI.TotalPages * JI.Copies);
+						}
+
+						// User record:
+						Index = Settings.GetUserIndex(JI.UserName);
+						if (Index != -1 && !JI.Denied)
+						{
+							_tagUserSettings US = Settings.Sett.Users[Index];
+							if (US.EnableCreditControl && US.Credit >= JI.JobCost)
+							{
+								US.Credit -= JI.JobCost;
+							}
+							US.PagesPrinted += (uint)(JI.TotalPages * JI.Copies);
+
+							if (US.Credit < US.LowCreditThreshold && US.LowCreditSendAlert)
+							{
+								string Text = ProcessMessage(US.LowCreditText, US,
+	                                string.Empty);
+								SendNetworkMessage(JI.HostName, Text);
+
 								if (Settings.Sett.SendUserNotifications)
 								{
 									SendEmailNotification("To host " + JI.HostName + ": " + Text);
 								}
 							}
 						}
-					}
+						Settings.SaveToFile();
+						Settings.LoadFromFile();
 
-					// Check if job was denied due to any settings.
-					if (JI.Denied)
-					{
-						PrinterSpooler.CSCancelJob(JI.PrinterName, JI.JobId);
+						JobPool.RemoveAt(i);
 					}
-
-					JI.Analyzed = true;
 				}
 			}
-
-			// Resume analyzed jobs.
-			foreach(PrinterSpooler.JobInfo JI in CurrentJobs)
+			finally
 			{
-				if (JI.Analyzed && !JI.Denied)
-				{
-					PrinterSpooler.ResumeJob(JI.PrinterName, JI.JobId);
-				}
+				CurrentJobs = null;
+				Processing = false;
 			}
-
-			// Remove finished jobs from pool.
-			for (int i=0; i<JobPool.Count; i++)
-			{
-				PrinterSpooler.JobInfo JI = (PrinterSpooler.JobInfo)JobPool[i];
-				bool Exists = false;
-				foreach(PrinterSpooler.JobInfo JI2 in CurrentJobs)
-				{
-					if (JI.JobId == JI2.JobId)
-					{
-						Exists = true;
-						break;
-					}
-				}
-				// If the job has finished (ie - no longer in the queue), remove from pool.
-				if (!Exists)
-				{
-					RecordData(JI);
-
-					// Set the number of pages printed:
-					// Printer record:
-					int Index = Settings.GetPrinterIndex(JI.PrinterName);
-					if (Index != -1 && !JI.Denied)
-					{
-						_tagPrinterSettings PS = Settings.Sett.Printers[Index];
-						PS.PagesPrinted += (uint)(JI.TotalPages * JI.Copies);
-					}
-
-					// User record:
-					Index = Settings.GetUserIndex(JI.UserName);
-					if (Index != -1 && !JI.Denied)
-					{
-						_tagUserSettings US = Settings.Sett.Users[Index];
-						if (US.EnableCreditControl && US.Credit >= JI.JobCost)
-						{
-							US.Credit -= JI.JobCost;
-						}
-						US.PagesPrinted += (uint)(JI.TotalPages * JI.Copies);
-
-						if (US.Credit < US.LowCreditThreshold && US.LowCreditSendAlert)
-						{
-							string Text = ProcessMessage(US.LowCreditText, US,
-                                string.Empty);
-							SendNetworkMessage(JI.HostName, Text);
-
-							if (Settings.Sett.SendUserNotifications)
-							{
-								SendEmailNotification("To host " + JI.HostName + ": " + Text);
-							}
-						}
-					}
-					Settings.SaveToFile();
-					Settings.LoadFromFile();
-
-					JobPool.RemoveAt(i);
-				}
-			}
-
-			CurrentJobs = null;
-			Processing = false;
 		}
 
 		private void SendNetworkMessage(string Host, string Message)
@@ -434,8 +444,7 @@ namespace PrinterControl
 				+ ji.JobSize + ", " + ji.Copies + ", "
 				+ ji.PrintQuality + ", "
 				+ ((ji.Color == 2) ? 1 : 0)
-				+ ", ?, '" 
-				+ ji.Submitted.ToLocalTime() + "', "
+				+ ", ?, ?, "
 				+ (ji.Denied ? 1 : 0) + ", ?, "
 				+ ji.JobCost.ToString(new NumberFormatInfo()) + ")";
 
@@ -448,6 +457,8 @@ namespace PrinterControl
 			OLECom.Parameters.AddWithValue("@Document", ji.Document ?? string.Empty);
 			OLECom.Parameters.AddWithValue("@DataType", ji.DataType ?? string.Empty);
 			OLECom.Parameters.AddWithValue("@Duplex", PrintQuality);
+			// Whole seconds, as Jet's Date/Time column takes them.
+			OLECom.Parameters.AddWithValue("@Submitted", ji.Submitted.ToLocalTime().AddMilliseconds(-ji.Submitted.Millisecond));
 			OLECom.Parameters.AddWithValue("@DenialReason", ji.DenialReason ?? string.Empty);
 
 			try

@@ -92,6 +92,8 @@ namespace PrinterPeerService
 			PrinterMonitorThreadDataContainer PMTDC = new PrinterMonitorThreadDataContainer(Settings, ps.PrinterName);
 			try
 			{
+				// The monitor itself is built on its thread, so the printer is opened here first.
+				PrinterSpooler.GetJobs(ps.PrinterName);
 				PeerThread = new Thread(new ThreadStart(PMTDC.ThreadProc));
 				PeerThread.Start();
 			}

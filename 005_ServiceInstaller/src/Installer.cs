@@ -17,7 +17,7 @@ namespace ServiceInstaller
             }
 
             // Lowercased so that "Install" or "UNINSTALL" match the cases below.
-            string action = args[0].ToLower();
+            string action = args[0].ToLowerInvariant();
 
             // Assume framework is installed in %WINDIR%\Microsoft.NET\Framework\<version>\*
             string installutil_dir = System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "InstallUtil.exe");
@@ -47,11 +47,11 @@ namespace ServiceInstaller
 
             // Perform the action
             try {
-                // Process.Start returns once InstallUtil has been launched and does not wait for
-                // it to finish, so the catch below only sees launch failures such as a missing
-                // InstallUtil.
-                Process.Start(installutil_dir,arguments);
-                Console.WriteLine("Done.");
+                // InstallUtil is waited for, and its exit code tells whether the action worked;
+                // the catch below sees launch failures such as a missing InstallUtil.
+                Process InstallUtil = Process.Start(installutil_dir,arguments);
+                InstallUtil.WaitForExit();
+                Console.WriteLine(InstallUtil.ExitCode == 0 ? "Done." : "Error.");
             }
             catch (Exception e) {
                 // The exception message is shown before the generic status line so the cause is

@@ -1,10 +1,8 @@
 // Stands in for System.Data.OleDb with Microsoft Jet (absent here; Mono's OleDb throws): the
 // members the code calls, handed on to Mono.Data.Sqlite on the file named by Data Source.
-// Like Jet: '?' parameters by position, Now(), a date in a quoted text literal stored as a date,
-// Date/Time columns read back as DateTime (stored as julian days).
+// Like Jet: '?' parameters by position, Now(), Date/Time columns read back as DateTime (stored
+// as julian days).
 using System.Data.Common;
-using System.Globalization;
-using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
@@ -31,14 +29,6 @@ namespace System.Data.OleDb
 
 		public void Open() { OleDbException.Run(() => { Sqlite.Open(); return 0; }); }
 		public void Close() { Sqlite.Close(); }
-
-		// A date written as text in the current culture ('12/11/2026 15:04:05') becomes julian days.
-		internal static string Jet(string sql)
-		{
-			DateTime d;
-			return Regex.Replace(sql, @"'(\d[^']*)'", m => DateTime.TryParse(m.Groups[1].Value, out d)
-				? (d.ToOADate() + 2415018.5).ToString("R", CultureInfo.InvariantCulture) : m.Value);
-		}
 	}
 
 	internal class OleDbCommand
@@ -50,7 +40,7 @@ namespace System.Data.OleDb
 		public OleDbCommand(string sql, OleDbConnection Connection)
 		{
 			this.Connection = Connection;
-			Cmd = new SqliteCommand(OleDbConnection.Jet(sql), Connection.Sqlite);
+			Cmd = new SqliteCommand(sql, Connection.Sqlite);
 		}
 
 		public int ExecuteNonQuery() { return OleDbException.Run(Cmd.ExecuteNonQuery); }
@@ -64,7 +54,7 @@ namespace System.Data.OleDb
 
 		public OleDbDataAdapter(string sql, string ConnectionString)
 		{
-			Sql = OleDbConnection.Jet(sql);
+			Sql = sql;
 			this.ConnectionString = ConnectionString;
 		}
 

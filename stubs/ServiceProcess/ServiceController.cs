@@ -53,5 +53,15 @@ namespace System.ServiceProcess
 			Refresh();
 			if (status == ServiceControllerStatus.Running) Process.Start("kill", pid);
 		}
+
+		public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+		{
+			DateTime end = DateTime.Now + timeout;
+			for (Refresh(); status != desiredStatus; Refresh())
+			{
+				if (DateTime.Now > end) throw new TimeoutException("The service did not reach the " + desiredStatus + " state.");
+				Threading.Thread.Sleep(100);
+			}
+		}
 	}
 }

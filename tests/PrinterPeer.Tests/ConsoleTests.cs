@@ -220,6 +220,7 @@ namespace PrinterPeer.Tests
 			SettingsManager sm = NewSettings();
 			sm.Sett.Users.Add(new _tagUserSettings("john", sm.Sett.UserDefaultSettings));
 			sm.SaveToFile();
+			File.Delete(Witness);
 			Action<frmSettings, string> add = (form, Name) =>
 			{
 				Answer(d => { ((frmAddUser)d).tbUserName.Text = Name; d.DialogResult = DialogResult.OK; });
@@ -229,6 +230,8 @@ namespace PrinterPeer.Tests
 			using (frmSettings form = new frmSettings(sm, 2, true, SettingsTab.tabUsers))
 			{
 				form.Show();
+				// Nothing is selected, so a double-click edits no one.
+				Call(form, "lvUsers_DoubleClick");
 				add(form, "mary");
 				// Saved at once.
 				Assert.True(Reload(sm).IsKnownUser("mary"));
@@ -237,6 +240,9 @@ namespace PrinterPeer.Tests
 				form.Close();
 			}
 			Assert.False(Reload(sm).IsKnownUser("bob"));
+			// The service is told of the added user.
+			Assert.True(File.Exists(Witness));
+			File.Delete(Witness);
 
 			using (frmSettings form = new frmSettings(Reload(sm), 1, true, SettingsTab.tabUsers))
 			{
@@ -248,10 +254,37 @@ namespace PrinterPeer.Tests
 		}
 
 		[Fact]
+		public void AddingMultipleUsersKeepsThemAndTellsTheServiceOnClose()
+		{
+			SettingsManager sm = NewSettings();
+			File.Delete(Witness);
+			string name = null;
+
+			using (frmSettings form = new frmSettings(sm, 0, true, SettingsTab.tabUsers))
+			{
+				form.Show();
+				Answer(d =>
+				{
+					ListBox users = ((frmSelectMultipleUsers)d).lboxUsers;
+					users.SetSelected(0, true);
+					name = (string)users.SelectedItem;
+					d.DialogResult = DialogResult.OK;
+				});
+				Call(form, "miUsersAddMultipleUsers_Click");
+				form.Close();
+			}
+			Assert.True(Reload(sm).IsKnownUser(name));
+			Assert.True(File.Exists(Witness));
+			File.Delete(Witness);
+		}
+
+		[Fact]
 		public void UserSettingsWriteTheirFourTabsBackOnClose()
 		{
 			_tagUserSettings user = new _tagUserSettings("john", new PrinterPeerSettings().UserDefaultSettings);
 			user.DeniedPrinters.Add("Color");
+			DateTime next = new DateTime(2026, 1, 1);
+			user.NextAdjustDate = next;
 			List<_tagPrinterSettings> printers = new List<_tagPrinterSettings> { new _tagPrinterSettings("Laser", true), new _tagPrinterSettings("Color", true) };
 
 			using (frmUserSettings form = new frmUserSettings(user, "EUR", printers))
@@ -279,6 +312,15 @@ namespace PrinterPeer.Tests
 			Assert.True(user.EnablePageCountControl);
 			Assert.Equal(50, user.PageCountThreshold);
 			Assert.Equal(new[] { "Laser" }, user.DeniedPrinters);
+			// Automatic credit was left alone, so its next update keeps its date.
+			Assert.Equal(next, user.NextAdjustDate);
+
+			using (frmUserSettings form = new frmUserSettings(user, "EUR", printers))
+			{
+				form.Show();
+				Get<CheckBox>(form, "cbAutoUpdateCredit").Checked = true;
+				form.Close();
+			}
 			Assert.Equal(DateTime.Now.AddDays(user.AutoAdjustDays).Date, user.NextAdjustDate.Date);
 		}
 

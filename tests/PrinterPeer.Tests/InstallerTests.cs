@@ -40,7 +40,7 @@ namespace PrinterPeer.Tests
 			return Run("mono", "\"" + Path.Combine(Bin, "ServiceInstaller.exe") + "\" " + argument);
 		}
 
-		// ServiceInstaller and NativeImageGenerator start their tools without waiting for them.
+		// Waits for what a tool or the service does in its own time.
 		static bool Eventually(Func<bool> condition)
 		{
 			for (int i = 0; i < 600 && !condition(); i++)
@@ -51,12 +51,13 @@ namespace PrinterPeer.Tests
 		[Fact]
 		public void InstallRegistersTheServiceAndUninstallRemovesIt()
 		{
-			Assert.Contains("Installing Printer Peer Service... Done.", Installer("Install"));
-			Assert.True(Eventually(() => File.Exists(Registered)));
+			// Done. is printed once InstallUtil has finished (its own output comes in between).
+			Assert.Matches(@"(?s)^Installing Printer Peer Service\.\.\. .*\bDone\.\s*$", Installer("Install"));
+			Assert.True(File.Exists(Registered));
 			Assert.Equal(Path.Combine(Bin, "PrinterPeerService.exe"), File.ReadAllText(Registered));
 
-			Assert.Contains("Uninstalling Printer Peer Service... Done.", Installer("UNINSTALL"));
-			Assert.True(Eventually(() => !File.Exists(Registered)));
+			Assert.Matches(@"(?s)^Uninstalling Printer Peer Service\.\.\. .*\bDone\.\s*$", Installer("UNINSTALL"));
+			Assert.False(File.Exists(Registered));
 		}
 
 		[Fact]

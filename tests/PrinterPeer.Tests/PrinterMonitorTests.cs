@@ -166,6 +166,20 @@ namespace PrinterPeer.Tests
 		}
 
 		[Fact]
+		public void AJobIsCheckedAfterThePrintersQueueWasGoneForAMoment()
+		{
+			AddUser("john");
+			Start();
+			// The spooler fails while the queue is gone.
+			Directory.Delete(Path.Combine(Spool, Printer));
+			Thread.Sleep(500);
+			Directory.CreateDirectory(Path.Combine(Spool, Printer));
+			Job("1", "john", "Back.doc", 1);
+
+			Assert.Equal("False||1|1|1|0.5", WaitForLog(1)["Back.doc"]);
+		}
+
+		[Fact]
 		public async Task AlertReachesTheHostAndByEmailWhenNotificationsAreOn()
 		{
 			SmtpSink sink = new SmtpSink();

@@ -36,7 +36,7 @@ namespace PrinterPeer.Tests
 		}
 
 		[Fact]
-		public void OnStartWithoutSettingsFileOrPrintersWarnsAndStartsNothing()
+		public void OnStartWithoutSettingsFilePrintersOrTheFirstPrinterWarnsAndStartsNothing()
 		{
 			string events = Path.Combine(Path.GetTempPath(), "pp-events-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + events);
@@ -46,12 +46,17 @@ namespace PrinterPeer.Tests
 			onStart.Invoke(new PrinterPeerService.PrinterPeerService(), new object[] { new string[0] });
 			new SettingsManager(file).SaveToFile();
 			onStart.Invoke(new PrinterPeerService.PrinterPeerService(), new object[] { new string[0] });
+			SettingsManager missing = new SettingsManager(file);
+			missing.Sett.Printers.Add(new _tagPrinterSettings("Missing" + Guid.NewGuid().ToString("N"), true));
+			missing.SaveToFile();
+			onStart.Invoke(new PrinterPeerService.PrinterPeerService(), new object[] { new string[0] });
 			File.Delete(file);
 			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
 
 			string log = string.Join("\n", Directory.GetFiles(events, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText));
 			Assert.Contains("InstanceID: 10001", log);
 			Assert.Contains("InstanceID: 10002", log);
+			Assert.Contains("InstanceID: 10003", log);
 			Assert.DoesNotContain("Monitoring printer", log);
 		}
 	

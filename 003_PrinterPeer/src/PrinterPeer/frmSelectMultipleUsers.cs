@@ -212,7 +212,9 @@ namespace PrinterPeer
 				cbGroups.Items.Add( group );
 			}
 
-			cbGroups.SelectedIndex = 0;
+			// A failed group query gives no groups, and then nothing to select.
+			if (cbGroups.Items.Count > 0)
+				cbGroups.SelectedIndex = 0;
 			PopulateUsers();
 		}
 

@@ -2061,15 +2061,14 @@ namespace PrinterPeer
         {
             try
             {
-                // Stop only requests the stop. The 100 ms pause below is fixed and does not wait
-                // for the Stopped state. Errors from both calls are swallowed, so the status label
-                // is the only feedback on a restart.
+                // Stop only requests the stop, so Start waits for the Stopped state. Errors from
+                // both calls are swallowed, so the status label is the only feedback on a restart.
                 sc.Stop();
+                sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
             }
             catch (Exception)
             {
             }
-            Thread.Sleep(100);
             try
             {
                 sc.Start();
@@ -2131,7 +2130,6 @@ namespace PrinterPeer
             // CurrentPrinter is empty when nothing is selected. The printer actions look up the
             // record by this name.
             CurrentPrinter = (s.Count > 0) ? s[0].Text : string.Empty;
-            bDirty = false;
         }
 
         private void PopulateArchiving()
@@ -2248,12 +2246,14 @@ namespace PrinterPeer
             // CurrentUser is empty when nothing is selected. The user actions look up the record
             // by this name.
             CurrentUser = (s.Count > 0) ? s[0].Text : string.Empty;
-            bDirty = false;
         }
 
         private void lvUsers_DoubleClick(object sender, System.EventArgs e)
         {
             int Index = Settings.GetUserIndex(CurrentUser);
+            // With no user selected there is nothing to edit.
+            if (Index == -1)
+                return;
             _tagUserSettings UserSettings = Settings.Sett.Users[Index];
             frmUserSettings form = new frmUserSettings(UserSettings, Settings.Sett.GlobalCurrency, Settings.Sett.Printers);
             if (form.ShowDialog() == DialogResult.OK)
@@ -2386,6 +2386,7 @@ namespace PrinterPeer
                         Settings.Sett.Users.Add(UserSettings);
                         Settings.SaveToFile();
                         PopulateUsers();
+                        bDirty = true;
                     }
                 }
             }
@@ -2421,7 +2422,7 @@ namespace PrinterPeer
                     }
                 }
                 PopulateUsers();
-                bDirty = false;
+                bDirty = true;
             }
             form = null;
         }
@@ -2454,7 +2455,7 @@ namespace PrinterPeer
                     }
                 }
                 PopulateUsers();
-                bDirty = false;
+                bDirty = true;
             }
             form = null;
         }

@@ -974,6 +974,13 @@ namespace PrinterPeer
 			UserSettings.LowCreditThreshold = (double)nudLowCreditThreshold.Value;
 			UserSettings.LowCreditText = tbLowCreditMessage.Text;
 			
+			// The next update is rescheduled from now only when automatic credit is turned on or
+			// off or its interval changes; closing the dialog unchanged keeps the scheduled date.
+			if (UserSettings.EnableAutoCredit != cbAutoUpdateCredit.Checked
+				|| UserSettings.AutoAdjustDays != (int)nudAdjustDays.Value)
+			{
+				UserSettings.NextAdjustDate = DateTime.Now.AddDays((int)nudAdjustDays.Value);
+			}
 			UserSettings.EnableAutoCredit = cbAutoUpdateCredit.Checked;
 			// This relies on the item order set in InitializeComponent: index 0 is "Reset credit
 			// to" and index 1 is "Increase credit by". Reordering the items flips the meaning of
@@ -981,10 +988,6 @@ namespace PrinterPeer
 			UserSettings.AutoCreditReset = (cbCreditUpdateAction.SelectedIndex == 0);
 			UserSettings.AutoCreditAmount = (double)nudCreditAdjustAmount.Value;
 			UserSettings.AutoAdjustDays = (int)nudAdjustDays.Value;
-			// This is recomputed from the current time on every close, even if nothing was
-			// changed. For example, with 30 days, closing the dialog pushes the next update to 30
-			// days from now.
-			UserSettings.NextAdjustDate = DateTime.Now.AddDays(UserSettings.AutoAdjustDays);
 		}
 
 
@@ -1085,6 +1088,7 @@ namespace PrinterPeer
 						"Printer Peer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 			}
+			form.Dispose();
 			form = null;
 			UpdateFilenameControl();
 		}
