@@ -279,7 +279,7 @@ namespace PrinterControl
 						// Check if job was denied due to any settings.
 						if (JI.Denied)
 						{
-							PrinterSpooler.CSCancelJob(JI.PrinterName, JI.JobId);
+							PrinterSpooler.CancelJob(JI.PrinterName, JI.JobId);
 						}
 
 						JI.Analyzed = true;
@@ -414,21 +414,21 @@ namespace PrinterControl
 			ji.Hash = unchecked((uint)(ji.PrinterName
 				+ ji.UserName + ji.Submitted.ToLocalTime()).GetHashCode());
 			
-			string PrintQuality = string.Empty;
+			string DuplexMode = string.Empty;
 
 			switch (ji.Duplex)
 			{
 				case 1:
-					PrintQuality = "Simplex";
+					DuplexMode = "Simplex";
 					break;
 				case 2:
-					PrintQuality = "Vertical";
+					DuplexMode = "Vertical";
 					break;
 				case 3:
-					PrintQuality = "Horizontal";
+					DuplexMode = "Horizontal";
 					break;
 				default:
-					PrintQuality = "N/A";
+					DuplexMode = "N/A";
 					break;
 			}
 
@@ -456,7 +456,7 @@ namespace PrinterControl
 			OLECom.Parameters.AddWithValue("@UserName", ji.UserName ?? string.Empty);
 			OLECom.Parameters.AddWithValue("@Document", ji.Document ?? string.Empty);
 			OLECom.Parameters.AddWithValue("@DataType", ji.DataType ?? string.Empty);
-			OLECom.Parameters.AddWithValue("@Duplex", PrintQuality);
+			OLECom.Parameters.AddWithValue("@Duplex", DuplexMode);
 			// Whole seconds, as Jet's Date/Time column takes them.
 			OLECom.Parameters.AddWithValue("@Submitted", ji.Submitted.ToLocalTime().AddMilliseconds(-ji.Submitted.Millisecond));
 			OLECom.Parameters.AddWithValue("@DenialReason", ji.DenialReason ?? string.Empty);

@@ -202,7 +202,7 @@ namespace PrinterControl
 			ControlJob(PrinterName, JobId, JOB_CONTROL_RESUME);
 		}
 
-		public static void CSCancelJob(string PrinterName, int JobId)
+		public static void CancelJob(string PrinterName, int JobId)
 		{
 			ControlJob(PrinterName, JobId, JOB_CONTROL_DELETE);
 		}

@@ -87,7 +87,7 @@ namespace PrinterPeerService
 			}
 
 			// start monitor thread - only the first printer for now
-			_tagPrinterSettings ps = (_tagPrinterSettings)Settings.Sett.Printers[0];
+			_tagPrinterSettings ps = Settings.Sett.Printers[0];
 			// Only index 0 is used; any further printer entries are ignored.
 			PrinterMonitorThreadDataContainer PMTDC = new PrinterMonitorThreadDataContainer(Settings, ps.PrinterName);
 			try

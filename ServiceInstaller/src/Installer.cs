@@ -20,7 +20,7 @@ namespace ServiceInstaller
             string action = args[0].ToLowerInvariant();
 
             // Assume framework is installed in %WINDIR%\Microsoft.NET\Framework\<version>\*
-            string installutil_dir = System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "InstallUtil.exe");
+            string installutil_path = System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "InstallUtil.exe");
 
             // Get the path of PrinterPeerService, all files are installed in the same directory as the installer by the setup project
             string executable_path = AppDomain.CurrentDomain.BaseDirectory + "PrinterPeerService.exe"; 
@@ -49,7 +49,7 @@ namespace ServiceInstaller
             try {
                 // InstallUtil is waited for, and its exit code tells whether the action worked;
                 // the catch below sees launch failures such as a missing InstallUtil.
-                Process InstallUtil = Process.Start(installutil_dir,arguments);
+                Process InstallUtil = Process.Start(installutil_path,arguments);
                 InstallUtil.WaitForExit();
                 Console.WriteLine(InstallUtil.ExitCode == 0 ? "Done." : "Error.");
             }
