@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
@@ -1889,12 +1888,9 @@ namespace PrinterPeer
         private void PopulatePrinters()
         {
             lvPrinters.Items.Clear();
-            List<_tagPrinterSettings> Printers;
-            Printers = Settings.Sett.Printers;
             ArrayList PrinterList = PrinterSpooler.GetPrinters(false);
-            foreach (object oPrinter in Printers)
+            foreach (_tagPrinterSettings Printer in Settings.Sett.Printers)
             {
-                _tagPrinterSettings Printer = (_tagPrinterSettings)oPrinter;
                 bool bFoundPrinter = false;
                 PrinterSpooler.PrinterInfo pf = null;
                 foreach (PrinterSpooler.PrinterInfo p in PrinterList)
@@ -1924,9 +1920,7 @@ namespace PrinterPeer
         private void PopulateUsers()
         {
             lvUsers.Items.Clear();
-            List<_tagUserSettings> Users;
-            Users = Settings.Sett.Users;
-            foreach (_tagUserSettings User in Users)
+            foreach (_tagUserSettings User in Settings.Sett.Users)
             {
                 lvUsers.Items.Add(User.UserName, 3);
             }
@@ -2118,8 +2112,7 @@ namespace PrinterPeer
                     // set, and File.Create overwrites one already there. This happens in Closing,
                     // before the settings themselves are saved in frmSettings_Closed.
                     string witness = AppDomain.CurrentDomain.BaseDirectory + "$$$witness.____";
-                    FileStream fs = File.Create(witness);
-                    fs.Close();
+                    File.Create(witness).Close();
                 }
             }
         }
@@ -2136,19 +2129,19 @@ namespace PrinterPeer
         {
             switch (Settings.Sett.ArchivingType)
             {
-                case (_tagArchivingTypes.atNone):
+                case _tagArchivingTypes.atNone:
                     rbNoArchiving.Checked = true;
                     break;
-                case (_tagArchivingTypes.atDaily):
+                case _tagArchivingTypes.atDaily:
                     rbDailyArchiving.Checked = true;
                     break;
-                case (_tagArchivingTypes.atWeekly):
+                case _tagArchivingTypes.atWeekly:
                     rbWeeklyArchiving.Checked = true;
                     break;
-                case (_tagArchivingTypes.atMonthly):
+                case _tagArchivingTypes.atMonthly:
                     rbMonthlyArchiving.Checked = true;
                     break;
-                case (_tagArchivingTypes.atYearly):
+                case _tagArchivingTypes.atYearly:
                     rbYearlyArchiving.Checked = true;
                     break;
                 default:
@@ -2302,9 +2295,8 @@ namespace PrinterPeer
             else
             {
                 bool bExists = false;
-                foreach (object oItem in lvUsers.Items)
+                foreach (ListViewItem Item in lvUsers.Items)
                 {
-                    ListViewItem Item = (ListViewItem)oItem;
                     // The comparison is exact and case-sensitive, so names differing only in case
                     // count as different users.
                     if (Item.Text == e.Label)
@@ -2365,9 +2357,8 @@ namespace PrinterPeer
                 {
                     // check whether the username is already added
                     bool bUserExist = false;
-                    foreach (object oItem in lvUsers.Items)
+                    foreach (ListViewItem lvItem in lvUsers.Items)
                     {
-                        ListViewItem lvItem = (ListViewItem)oItem;
                         if (lvItem.Text == form.tbUserName.Text)
                             bUserExist = true;
                     }
@@ -2381,8 +2372,7 @@ namespace PrinterPeer
                     // to file at once, while the multiple-user adds wait for the form to close.
                     if ((Settings.Sett.Users.Count < UserLimit) || (UserLimit == 0))
                     {
-                        _tagUserSettings UserSettings;
-                        UserSettings = new _tagUserSettings(form.tbUserName.Text, Settings.Sett.UserDefaultSettings);
+                        _tagUserSettings UserSettings = new _tagUserSettings(form.tbUserName.Text, Settings.Sett.UserDefaultSettings);
                         Settings.Sett.Users.Add(UserSettings);
                         Settings.SaveToFile();
                         PopulateUsers();
@@ -2401,9 +2391,8 @@ namespace PrinterPeer
                 {
                     // check whether the username is already added
                     bool bUserExist = false;
-                    foreach (object oItem in lvUsers.Items)
+                    foreach (ListViewItem lvItem in lvUsers.Items)
                     {
-                        ListViewItem lvItem = (ListViewItem)oItem;
                         if (lvItem.Text == UserName)
                             bUserExist = true;
                     }
@@ -2416,8 +2405,7 @@ namespace PrinterPeer
                         // Users beyond the limit are skipped silently. With a limit of 5, 3
                         // existing users and 4 new names selected, the first 2 are added and the
                         // rest dropped. Each name already listed gets its own message box.
-                        _tagUserSettings UserSettings;
-                        UserSettings = new _tagUserSettings(UserName, Settings.Sett.UserDefaultSettings);
+                        _tagUserSettings UserSettings = new _tagUserSettings(UserName, Settings.Sett.UserDefaultSettings);
                         Settings.Sett.Users.Add(UserSettings);
                     }
                 }
@@ -2436,9 +2424,8 @@ namespace PrinterPeer
                 {
                     // check whether the username is already added
                     bool bUserExist = false;
-                    foreach (object oItem in lvUsers.Items)
+                    foreach (ListViewItem lvItem in lvUsers.Items)
                     {
-                        ListViewItem lvItem = (ListViewItem)oItem;
                         if (lvItem.Text == UserName)
                             bUserExist = true;
                     }
@@ -2449,8 +2436,7 @@ namespace PrinterPeer
                     else if ((Settings.Sett.Users.Count < UserLimit) || (UserLimit == 0))
                     {
                         // Same duplicate and limit rules as adding multiple users by hand.
-                        _tagUserSettings UserSettings;
-                        UserSettings = new _tagUserSettings(UserName, Settings.Sett.UserDefaultSettings);
+                        _tagUserSettings UserSettings = new _tagUserSettings(UserName, Settings.Sett.UserDefaultSettings);
                         Settings.Sett.Users.Add(UserSettings);
                     }
                 }
@@ -2559,9 +2545,8 @@ namespace PrinterPeer
                 // check whether the printer is already added
                 string PrinterName = form.GetSelectedPrinter();
                 bool bPrinterExist = false;
-                foreach (object oItem in lvPrinters.Items)
+                foreach (ListViewItem Item in lvPrinters.Items)
                 {
-                    ListViewItem Item = (ListViewItem)oItem;
                     // Printer names are compared exactly, as in the user checks.
                     if (Item.Text == PrinterName)
                         bPrinterExist = true;
