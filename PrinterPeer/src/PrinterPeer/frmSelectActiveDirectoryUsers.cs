@@ -182,9 +182,9 @@ namespace PrinterPeer
 			Application.DoEvents();
 			try
 			{
-				ArrayList arr = GetUsers();
+				ArrayList Users = GetUsers();
 				lboxUsers.Items.Clear();
-				foreach (string user in arr)
+				foreach (string user in Users)
 				{
 					lboxUsers.Items.Add(user);
 				}
@@ -201,16 +201,16 @@ namespace PrinterPeer
 		/// </summary>
 		private ArrayList GetUsers()
 		{
-			ArrayList arr = new ArrayList();
+			ArrayList Users = new ArrayList();
 			DirectorySearcher ds = new DirectorySearcher(new DirectoryEntry(), "(&(objectCategory=person)(objectClass=user))", new string[] { "sAMAccountName" });
 			foreach (SearchResult sr in ds.FindAll())
 			{
 				if (sr.Properties["sAMAccountName"].Count > 0)
 				{
-					arr.Add(sr.Properties["sAMAccountName"][0].ToString());
+					Users.Add(sr.Properties["sAMAccountName"][0].ToString());
 				}
 			}
-			return arr;
+			return Users;
 		}
 
 		private void lboxUsers_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -193,7 +193,7 @@ namespace PrinterPeer
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Select Multiple Users";
-			this.Load += new System.EventHandler(this.frmAddDomainUsers_Load);
+			this.Load += new System.EventHandler(this.frmSelectMultipleUsers_Load);
 			this.panCaption.ResumeLayout(false);
 			this.panCaption.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pbPrinter)).EndInit();
@@ -201,7 +201,7 @@ namespace PrinterPeer
 
 		}
 
-		void frmAddDomainUsers_Load(object sender, EventArgs e)
+		void frmSelectMultipleUsers_Load(object sender, EventArgs e)
 		{
 			// The placeholder shows while the group query runs; DoEvents lets it paint before the
 			// blocking WMI call.
@@ -222,9 +222,9 @@ namespace PrinterPeer
 		{
 			lboxUsers.Items.Clear();
 			lboxUsers.Items.Add( "<< Retrieving user list. Please wait. >>" );
-			ArrayList arr = GetUsers( cbGroups.Text );
+			ArrayList Users = GetUsers( cbGroups.Text );
 			lboxUsers.Items.Clear();
-			foreach(string user in arr) {
+			foreach(string user in Users) {
 				lboxUsers.Items.Add( user );
 			}
 		}
@@ -233,18 +233,18 @@ namespace PrinterPeer
         /// Any WMI failure is swallowed, giving an empty or partial list rather than an exception.
         /// </summary>
         ArrayList GetGroups() {
-            ArrayList arr = new ArrayList();
+            ArrayList Groups = new ArrayList();
             SelectQuery query = new SelectQuery("SELECT * FROM Win32_Group");
             ManagementObjectSearcher mos = new ManagementObjectSearcher(query);
 
             try {
                 foreach (ManagementObject o in mos.Get()) {
-                    arr.Add( o.GetPropertyValue("Name").ToString() );
+                    Groups.Add( o.GetPropertyValue("Name").ToString() );
                 }
             }
             catch (Exception) {
             }
-            return arr;
+            return Groups;
         }
 
         /// <summary>
@@ -263,18 +263,18 @@ namespace PrinterPeer
         /// </summary>
         ArrayList GetUsers( string Group )
         {
-            ArrayList arr = new ArrayList();
+            ArrayList Users = new ArrayList();
             RelatedObjectQuery query = new RelatedObjectQuery("ASSOCIATORS OF {Win32_Group.Domain=\"" + EscapeWql(Environment.MachineName) + "\",Name=\"" + EscapeWql(Group) + "\"} WHERE ResultClass = Win32_UserAccount AssocClass = Win32_GroupUser");
             ManagementObjectSearcher mos = new ManagementObjectSearcher(query);
 
             try {
                 foreach (ManagementObject o in mos.Get()) {
-                    arr.Add( o.GetPropertyValue("Name").ToString() );
+                    Users.Add( o.GetPropertyValue("Name").ToString() );
                 }
             }
             catch (Exception) {
             }
-            return arr;
+            return Users;
         }
 
  		/// <summary>

@@ -956,7 +956,7 @@ namespace PrinterPeer
 
 			this.nudCreditAdjustAmount.Value = (decimal)UserSettings.AutoCreditAmount;
 			// The day count must be within 1..400. A stored 0 throws here.
-			this.nudAdjustDays.Value = (decimal)UserSettings.AutoAdjustDays;
+			this.nudAdjustDays.Value = UserSettings.AutoAdjustDays;
 			// ToShortDateString uses the current culture's format.
 			this.lbNextAdjustDate.Text = "Credit will be updated on " + 
 				UserSettings.NextAdjustDate.ToShortDateString() + ".";
@@ -1034,8 +1034,8 @@ namespace PrinterPeer
 			this.cbEnableFilenameControl.Checked = UserSettings.EnableFilenameControl;
 			
 			lboxFileNames.Items.Clear();
-			foreach (string tempString in UserSettings.Filenames)
-				lboxFileNames.Items.Add(tempString);
+			foreach (string Filename in UserSettings.Filenames)
+				lboxFileNames.Items.Add(Filename);
 			
 			// Exactly one radio button is set from the flag, so reading back only the Allow button
 			// is enough.
@@ -1051,8 +1051,8 @@ namespace PrinterPeer
 
 			// The stored list takes the listbox order, including any duplicates.
 			UserSettings.Filenames.Clear();
-			foreach (string tempString in lboxFileNames.Items )
-				UserSettings.Filenames.Add(tempString);
+			foreach (string Filename in lboxFileNames.Items )
+				UserSettings.Filenames.Add(Filename);
 
 			UserSettings.FilenameDenyPrinting = !rbFilenameAllowPrinting.Checked;
 			UserSettings.FilenameSendAlert = cbFilenameSendMessage.Checked;
@@ -1127,7 +1127,7 @@ namespace PrinterPeer
 		{
 			try 
 			{
-				nudCurrentCredit.Value += (decimal)5;
+				nudCurrentCredit.Value += 5;
 			}
 			catch
 			{}
@@ -1137,7 +1137,7 @@ namespace PrinterPeer
 		{
 			try 
 			{
-				nudCurrentCredit.Value += (decimal)10;
+				nudCurrentCredit.Value += 10;
 			}
 			catch
 			{}
@@ -1153,7 +1153,7 @@ namespace PrinterPeer
 		{
 			cbEnablePageCountControl.Checked = UserSettings.EnablePageCountControl;
 			// The threshold must be within 0..10000.
-			nudPageCountThreshold.Value = (decimal)UserSettings.PageCountThreshold;
+			nudPageCountThreshold.Value = UserSettings.PageCountThreshold;
 			rbPageCountAllowPrinting.Checked = !UserSettings.PageCountDenyPrinting;
 			rbPageCountDenyPrinting.Checked = UserSettings.PageCountDenyPrinting;
 			cbPageCountSendMessage.Checked = UserSettings.PageCountSendAlert;
@@ -1183,22 +1183,22 @@ namespace PrinterPeer
 
 		private void PopulatePrinterAccess()
 		{
-			bool checked_;
-			foreach (_tagPrinterSettings tagConfigPrinter in ConfiguredPrinters)
+			bool Denied;
+			foreach (_tagPrinterSettings Printer in ConfiguredPrinters)
 			{
-				checked_ = false;
-				foreach (string tempString in UserSettings.DeniedPrinters)
+				Denied = false;
+				foreach (string DeniedPrinter in UserSettings.DeniedPrinters)
 				{
-					if (tagConfigPrinter.PrinterName == tempString)
+					if (Printer.PrinterName == DeniedPrinter)
 					{
-						checked_ = true;
+						Denied = true;
 						break;
 					}
 				}
 				// A checked item means the printer is allowed, so only names found in
 				// DeniedPrinters start unchecked. Matching uses exact, case-sensitive string
 				// equality.
-				this.clbPrinterAccess.Items.Add(tagConfigPrinter.PrinterName, !checked_);
+				this.clbPrinterAccess.Items.Add(Printer.PrinterName, !Denied);
 			}
 		}
 
