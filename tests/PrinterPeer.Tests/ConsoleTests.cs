@@ -263,12 +263,20 @@ namespace PrinterPeer.Tests
 			using (frmSettings form = new frmSettings(sm, 0, true, SettingsTab.tabUsers))
 			{
 				form.Show();
-				Answer(d =>
+				Action<Form> pick = d =>
 				{
 					ListBox users = ((frmSelectMultipleUsers)d).lboxUsers;
 					users.SetSelected(0, true);
 					name = (string)users.SelectedItem;
 					d.DialogResult = DialogResult.OK;
+				};
+				// The dialog's Load lets events run while it lists the groups; the pick waits for it.
+				Answer(d =>
+				{
+					if (((frmSelectMultipleUsers)d).lboxUsers.Items[0].ToString().StartsWith("<<"))
+						d.Shown += (s, e) => pick(d);
+					else
+						pick(d);
 				});
 				Call(form, "miUsersAddMultipleUsers_Click");
 				form.Close();
